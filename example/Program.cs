@@ -55,20 +55,20 @@ public static class Play
 		{
 			Host.Press(System.Enum.Parse<KeyCode>(words[0]));
 		}
-		else if (words.Length == 2 && words[0] == "touch")
+		else if (words.Length == 2 && words[0] == "touch" && Number(words[1], out float x))
 		{
-			Host.Touch(float.Parse(words[1], CultureInfo.InvariantCulture));
+			Host.Touch(x);
 		}
-		else if (words.Length == 2 && words[0] == "wait")
+		else if (words.Length == 2 && words[0] == "wait" && Number(words[1], out float seconds))
 		{
-			for (int frames = (int)System.Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / FrameStep); frames > 1; frames--)
+			for (int frames = (int)System.Math.Round(seconds / FrameStep); frames > 1; frames--)
 			{
 				Host.Step(FrameStep);
 			}
 		}
-		else if (words.Length == 2 && sliderMethods.ContainsKey(words[0]) && Shown<Slider>(words[0]) is Slider slider)
+		else if (words.Length == 2 && sliderMethods.ContainsKey(words[0]) && Shown<Slider>(words[0]) is Slider slider && Number(words[1], out float value))
 		{
-			slider.value = float.Parse(words[1], CultureInfo.InvariantCulture);
+			slider.value = value;
 			Click(sliderMethods[words[0]]);
 		}
 		else if (words.Length == 1 && Shown<Button>(words[0]) is Button button && button.enabled)
@@ -120,6 +120,8 @@ public static class Play
 		}
 		return screen.ToString();
 	}
+
+	static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
 	static T Shown<T>(string name) where T : Component
 	{
