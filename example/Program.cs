@@ -104,7 +104,7 @@ public static class Play
 			{
 				screen.Append(g.name + ":" + string.Concat(Enumerable.Range(0, g.transform.childCount).Select(i => Part(g.transform.GetChild(i).gameObject))) + "\n");
 			}
-			if (g.GetComponent<Light>() != null && g.transform.position.z >= 2 && g.transform.position.z < 7)
+			if (InReach(g))
 			{
 				screen.Append(Ring(g));
 			}
@@ -120,6 +120,16 @@ public static class Play
 		}
 		return screen.ToString();
 	}
+
+	/// <summary>
+	/// A game or tutorial ring (they carry a Light) between z 2 and 7, where it takes input.
+	/// </summary>
+	public static bool InReach(GameObject g) => g.GetComponent<Light>() != null && g.transform.position.z >= 2 && g.transform.position.z < 7;
+
+	/// <summary>
+	/// What a block shows: gap, or its material (plain, bonus, hazard).
+	/// </summary>
+	public static string Kind(GameObject block) => block.activeSelf ? block.GetComponent<Renderer>().material.name : "gap";
 
 	static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
@@ -152,7 +162,7 @@ public static class Play
 	{
 		int facing = ring.GetComponent<SnapRotate>()?.GetPosition() ?? ring.GetComponent<TutorialSnapRotate>().GetPosition();
 		IEnumerable<string> blocks = Enumerable.Range(0, ring.transform.childCount).Select(i => ring.transform.GetChild(i).gameObject)
-			.Select((b, i) => (i == facing ? ">" : "") + i + " " + (b.activeSelf ? b.GetComponent<Renderer>().material.name : "gap"));
+			.Select((b, i) => (i == facing ? ">" : "") + i + " " + Kind(b));
 		return "ring at z " + ring.transform.position.z.ToString("0.0", CultureInfo.InvariantCulture) + (ring.GetComponent<Light>().enabled ? ", lit" : "")
 			+ ", facing block " + facing + ": " + string.Join(", ", blocks) + "\n";
 	}

@@ -13,9 +13,7 @@ static class Drive
 {
 	public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
-	public static GameObject RingInReach() => Host.Objects.Single(g => g.GetComponent<Light>() != null && g.transform.position.z >= 2 && g.transform.position.z < 7);
-
-	public static bool IsKind(GameObject block, string kind) => kind == "gap" ? !block.activeSelf : block.activeSelf && block.GetComponent<Renderer>().material.name == kind;
+	public static GameObject RingInReach() => Host.Objects.Single(Play.InReach);
 
 	/// <summary>
 	/// Turns the ring within reach right until a block of that kind faces the player.
@@ -24,7 +22,7 @@ static class Drive
 	{
 		GameObject ring = RingInReach();
 		SnapRotate rotate = ring.GetComponent<SnapRotate>();
-		int target = Enumerable.Range(0, 8).First(i => IsKind(ring.transform.GetChild(i).gameObject, kind));
+		int target = Enumerable.Range(0, 8).First(i => Play.Kind(ring.transform.GetChild(i).gameObject) == kind);
 		while (rotate.GetPosition() != target)
 		{
 			Play.Run("RightArrow");

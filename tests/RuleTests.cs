@@ -65,7 +65,7 @@ public class RuleTests
 			foreach (GameObject ring in Host.Objects.Where(g => g.GetComponent<Ring>() != null))
 			{
 				GameObject[] blocks = Enumerable.Range(0, 8).Select(i => ring.transform.GetChild(i).gameObject).ToArray();
-				Assert.Equal((2, 1, 1), (blocks.Count(b => b.activeSelf), blocks.Count(b => Drive.IsKind(b, "bonus")), blocks.Count(b => Drive.IsKind(b, "hazard"))));
+				Assert.Equal((2, 1, 1), (blocks.Count(b => b.activeSelf), blocks.Count(b => Play.Kind(b) == "bonus"), blocks.Count(b => Play.Kind(b) == "hazard")));
 			}
 		}
 
