@@ -16,10 +16,9 @@ public class SnapRotate : MonoBehaviour
 
 	private bool b_active;															//whether the ring is active or not;
 	/// <summary>
-	/// Taken from the screen width when the component is created, so a later resize or rotation
-	/// keeps the old midpoint.
+	/// Read from the screen width each frame before the touches, so a resize or rotation moves it.
 	/// </summary>
-	private int screenMid = Screen.width/2;											//mid point to split touch screen into two regions;
+	private int screenMid;															//mid point to split touch screen into two regions;
 	
 	private void Start ()
 	{
@@ -79,6 +78,8 @@ public class SnapRotate : MonoBehaviour
 					LeftTurn();																		//turn left;
 				}				
 			}
+			
+			screenMid = Screen.width/2;												//mid point of the screen as it is now;
 			
 			// Every touch that starts this frame turns once, so two taps in one frame give two
 			// turns.

@@ -21,9 +21,9 @@ public class TutorialManager : MonoBehaviour {
 	private bool b_canTapLeft, b_canTapRight, b_playSounds = true;
 
 	/// <summary>
-	/// Computed when the component is created, so a later change in screen width is not picked up.
+	/// Read from the screen width each frame before the touches, so a resize or rotation moves it.
 	/// </summary>
-	private int screenMid = Screen.width/2;
+	private int screenMid;
 	private int i_testRight, i_testLeft;
 
 	void Start () {
@@ -66,6 +66,8 @@ public class TutorialManager : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.RightArrow) && b_canTapRight) {
 			i_testRight++;
 		}
+
+		screenMid = Screen.width/2;
 
 		// Only touches that begin this frame count, so a held finger adds one tap.
 		for(int touch = 0; touch < Input.touchCount; touch ++) {

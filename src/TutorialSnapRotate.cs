@@ -8,7 +8,7 @@ public class TutorialSnapRotate : MonoBehaviour {
 	private bool b_invertControl, b_active;
 
 	private TutorialManager tutorialMgr;
-	private int screenMid = Screen.width/2;
+	private int screenMid;
 
 	void Start() {
 		tutorialMgr = GameObject.Find("TutorialManager").GetComponent<TutorialManager>();
@@ -42,6 +42,8 @@ public class TutorialSnapRotate : MonoBehaviour {
 				RightTurn();
 			}
 			
+			screenMid = Screen.width/2;
+
 			// Each began touch turns one step, so two touches in one frame turn twice.
 			for(int touch = 0; touch < Input.touchCount; touch ++) {
 				Touch thisTouch = Input.GetTouch(touch);

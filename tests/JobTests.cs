@@ -114,6 +114,9 @@ public class JobTests
 		Assert.Contains("ring at z 6.0, lit, facing block 2", Play.Run("LeftArrow"));
 		Assert.Contains("ring at z 6.0, lit, facing block 2", Play.Run("touch 100"));
 		Assert.Contains("facing block 1", Play.Run("touch 700"));
+		// The screen turns to 1600 wide: x 700 is on its left half now, and neither turns nor counts.
+		Host.Resize(1600);
+		Assert.Contains("facing block 1", Play.Run("touch 700"));
 		string passed = Play.Run("RightArrow");
 		Assert.Contains("\"Well done.\"", passed);
 		Assert.Contains("facing block 0: >0 plain", passed);
@@ -154,6 +157,10 @@ public class JobTests
 		Assert.Contains("facing block 7", Play.Run("RightArrow"));
 		Assert.Contains("facing block 0", Play.Run("LeftArrow"));
 		Assert.Contains("facing block 1", Play.Run("touch 100"));
+		// The screen turns to 1600 wide: x 700 is on its left half now.
+		Host.Resize(1600);
+		Assert.Contains("facing block 2", Play.Run("touch 700"));
+		Assert.Contains("facing block 1", Play.Run("touch 900"));
 		Play.Run("Pause");
 		Play.Run("controlsSlider 1");
 		Play.Run("PauseResume");

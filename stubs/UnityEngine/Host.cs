@@ -86,6 +86,11 @@ namespace UnityEngine
 		public static void Touch(float x) => touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(x, 0) });
 
 		/// <summary>
+		/// The window is resized or the device turns: the screen is that wide from now on.
+		/// </summary>
+		public static void Resize(int screenWidth) => Screen.width = screenWidth;
+
+		/// <summary>
 		/// One frame: Start for each behaviour of the live objects that has not started, then Update for
 		/// each; at the end destroyed objects leave the scene and a level that was asked for is built.
 		/// </summary>
