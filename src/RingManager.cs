@@ -430,8 +430,7 @@ public class RingManager : MonoBehaviour
 			// Example: with 200 and 800 at distance 500, the fraction is 0.5, giving 0.9 + 0.5 ×
 			// (0.5 − 0.9) = 0.7.
 			float f_difference = (f_distance - f_start3distance) / (f_end3distance - f_start3distance);	//otherwise find how distance has been travelled between the smallest and greatest distance;
-			float temp_channce = f_start3chance + f_difference * (f_end3chance - f_start3chance);		//apply that difference percentage to the chance value (where start is highest and end is lowest) to get a progressively smaller chance value;
-			return temp_channce;																						//and return that chance value;				
+			return f_start3chance + f_difference * (f_end3chance - f_start3chance);		//apply that difference percentage to the chance value (where start is highest and end is lowest) to get a progressively smaller chance value, and return it;
 		}
 		
 		else																				//otherwise if current distance is greater than the greatest distance,
