@@ -23,7 +23,7 @@ public class SnapRotate : MonoBehaviour
 	private void Start ()
 	{
 		// 360 divided by the count, so eight positions turn 45 degrees each.
-		f_rotateDegree = (float)360/(float)i_rotateNumber;			//calculate the rotate degree;
+		f_rotateDegree = 360f/i_rotateNumber;			//calculate the rotate degree;
 	} 
 	 
 	private void Update ()
@@ -136,7 +136,7 @@ public class SnapRotate : MonoBehaviour
 	/// </summary>
 	private void RightTurn()									//turns the ring clockwise;
 	{
-		this.transform.Rotate(new Vector3(0, 0, 1), -(f_rotateDegree)); //rotates the ring clockwise by given amount in rotateDegree;
+		this.transform.Rotate(new Vector3(0, 0, 1), -f_rotateDegree); //rotates the ring clockwise by given amount in rotateDegree;
 		i_position = i_position - 1;									//decreases the block position number;
 		if (i_position < 0)												//resetting block position number if less than block positions available;	
 		{
