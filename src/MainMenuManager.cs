@@ -251,9 +251,9 @@ public class MainMenuManager : MonoBehaviour
 		{
 			// Plays the sound as a sample only when sounds are switched on; needs an AudioSource
 			// on this object.
-			AudioSource a = GetComponent<AudioSource>();	//get the audio source on this object;
-			a.clip = soundFX;								//assign the sound effect;
-			a.Play();										//play sound effect;
+			AudioSource sfxPlayer = GetComponent<AudioSource>();	//get the audio source on this object;
+			sfxPlayer.clip = soundFX;								//assign the sound effect;
+			sfxPlayer.Play();										//play sound effect;
 			PlayerPrefs.SetInt("Sounds", 1);				//save sounds on preference;
 			PlayerPrefs.Save();								//and save;
 		}
